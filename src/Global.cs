@@ -118,7 +118,7 @@ namespace RoutesToSchool
         {
 
             string exeFolder = null;
-            string customFolderPath = Application.StartupPath + @"\Custom";
+            string customFolderPath = Path.Combine(Application.StartupPath, "Custom");
             // The assembly full name starts with the simple name before the first comma, so
             // "RoutesToSchool, Version=..." gives "RoutesToSchool.dll".
             string exeFileName = System.Reflection.Assembly.GetExecutingAssembly().FullName;
@@ -146,7 +146,7 @@ namespace RoutesToSchool
                 // check the sub folders
                 foreach (DirectoryInfo subFolder in customFolder.GetDirectories())
                 {
-                    var subFolderInfo = new DirectoryInfo(customFolderPath + @"\" + subFolder.Name);
+                    var subFolderInfo = new DirectoryInfo(Path.Combine(customFolderPath, subFolder.Name));
                     foreach (FileInfo tempFile in subFolderInfo.GetFiles("*.lnk"))
                     {
                         // strip off the end of the file name and extension and see if it's the right exe
