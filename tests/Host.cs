@@ -44,33 +44,51 @@ namespace RoutesToSchool.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        public static void Call(object owner, string method, params object[] args)
+        public static object Call(object owner, string method, params object[] args)
         {
-            owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
+            return owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
         }
+
+        public static void Click(object form, string button) => Field<Button>(form, button).PerformClick();
     }
 
     /// <summary>
-    /// Answers the message boxes the code shows while it runs, so that no test waits on one, and
-    /// keeps their texts.
+    /// Works the dialogs the code opens while it runs, as a user would: each form of a type given
+    /// to On is handed once to its action; message boxes are answered (and their texts kept), so
+    /// that no test waits on one.
     /// </summary>
-    public sealed class MessageBoxes : IDisposable
+    public sealed class Ui : IDisposable
     {
         private readonly Timer _timer = new Timer { Interval = 50 };
-        public List<string> Texts { get; } = new List<string>();
+        private readonly Dictionary<string, Action<Form>> _actions = new Dictionary<string, Action<Form>>();
+        private readonly HashSet<Form> _handled = new HashSet<Form>();
+        public List<string> Messages { get; } = new List<string>();
 
-        public MessageBoxes(string answer = "OK")
+        public Ui(string answer = "OK")
         {
             _timer.Tick += (s, e) =>
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    Texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-                    var buttons = box.Controls.OfType<Button>().ToList();
-                    (buttons.FirstOrDefault(b => b.Text.Replace("&", "") == answer) ?? buttons.First()).PerformClick();
+                    if (form.GetType().Name == "MessageBoxForm")
+                    {
+                        Messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+                        var buttons = form.Controls.OfType<Button>().ToList();
+                        (buttons.FirstOrDefault(b => b.Text.Replace("&", "") == answer) ?? buttons.First()).PerformClick();
+                    }
+                    else if (form.Visible && _actions.TryGetValue(form.GetType().Name, out var action) && _handled.Add(form))
+                    {
+                        action(form);
+                    }
                 }
             };
             _timer.Start();
+        }
+
+        public Ui On<T>(Action<T> action) where T : Form
+        {
+            _actions[typeof(T).Name] = f => action((T)f);
+            return this;
         }
 
         public void Dispose() => _timer.Dispose();
