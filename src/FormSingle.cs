@@ -160,9 +160,8 @@ namespace RoutesToSchool
             string current = _sis.GetProfileStr("RoutesToSchool::SchoolDatabase$", "");
             if (!String.IsNullOrWhiteSpace(current))
             {
-                // Uses the folder part of the stored path. A value with no backslash would make
-                // Substring fail with index -1.
-                dialog.InitialDirectory = current.Substring(0, current.LastIndexOf("\\"));
+                // Uses the folder part of the stored path.
+                dialog.InitialDirectory = System.IO.Path.GetDirectoryName(current);
             }
 
             dialog.CheckFileExists = true;

@@ -1,5 +1,5 @@
 // Stand-in for the host GIS program, which is not rebuilt: it opens the map file named on its
-// command line (or none), loads the plug-ins that the *.lnk shortcuts in the Custom folder beside
+// command line (or none) and the NOL files named after it, loads the plug-ins that the *.lnk shortcuts in the Custom folder beside
 // it point to, creating each class marked [GisLinkProgram] with a SisApplication, and shows a
 // window with their ribbon buttons and the map's overlays. Settings are kept in sis.ini beside it.
 // The map file format is described at the top of stubs/GisLink/SisMap.cs.
@@ -18,9 +18,12 @@ namespace Host
         [STAThread]
         public static void Main(string[] args)
         {
-            SisMap map = args.Length > 0 ? SisMap.Load(args[0]) : null;
+            SisMap map = args.Length > 0 && args[0] != "" ? SisMap.Load(args[0]) : null;
             var profile = new Profile(Path.Combine(Application.StartupPath, "sis.ini"));
-            Application.Run(new HostWindow(map, LoadPlugins(Application.StartupPath, map, profile)));
+            var apps = LoadPlugins(Application.StartupPath, map, profile);
+            // NOL files named after the map (no-go areas and so on) are loaded for every plug-in.
+            foreach (var app in apps) app.Nols.AddRange(args.Skip(1).Select(a => new Nol(a)));
+            Application.Run(new HostWindow(map, apps));
         }
 
         /// <summary>The plug-ins found through the shortcuts in folder/Custom and its direct subfolders.</summary>
