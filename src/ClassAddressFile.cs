@@ -57,7 +57,7 @@ namespace RoutesToSchool {
 						wb.Close(false);
 						excel.Quit();
 
-						Marshal.FinalReleaseComObject(excel);
+						if (Marshal.IsComObject(excel)) Marshal.FinalReleaseComObject(excel);
 						excel = null;
 						GC.Collect();
 						GC.WaitForPendingFinalizers();

@@ -231,9 +231,8 @@ namespace RoutesToSchool
 
             if (!String.IsNullOrWhiteSpace(accessDatabase))
             {
-                // The dialog opens in the folder of the last database, taken as everything before
-                // the last backslash.
-                ofd.InitialDirectory = accessDatabase.Substring(0, accessDatabase.LastIndexOf("\\")); 
+                // The dialog opens in the folder of the last database.
+                ofd.InitialDirectory = Path.GetDirectoryName(accessDatabase);
             }
 
             ofd.CheckFileExists = true;
@@ -491,7 +490,7 @@ namespace RoutesToSchool
                 try
                 {
                     // Open the spreadsheet in memory
-                    dynamic excelApp = Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"), true));
+                    dynamic excelApp = new Excel.Application();
 
                     Excel.Workbook excelWorkbook = null;
                     excelWorkbook = (Excel.Workbook)excelApp.Workbooks.Open(excelFile, false, true);
@@ -692,7 +691,7 @@ namespace RoutesToSchool
                         // finalizer wait between. Wrappers finalised in the first pass are only
                         // freed by the second, and without this the spreadsheet process can stay
                         // alive.
-                        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(excelApp);
+                        if (System.Runtime.InteropServices.Marshal.IsComObject(excelApp)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(excelApp);
 
                         excelApp = null;
                         GC.Collect();
@@ -1009,7 +1008,7 @@ namespace RoutesToSchool
         {
             try
             {
-                dynamic excelApp = Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"), true));
+                dynamic excelApp = new Excel.Application();
 
                 Excel.Workbook excelWorkbook = excelApp.Workbooks.Add(Type.Missing);
                 Excel.Worksheet worksheet = (Excel.Worksheet)excelWorkbook.Worksheets[1];
@@ -1168,7 +1167,7 @@ namespace RoutesToSchool
             {
                 // Releases the runtime callable wrapper so the out-of-process spreadsheet
                 // application can exit. Setting the parameter to null only clears the local copy.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(obj);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(obj)) System.Runtime.InteropServices.Marshal.ReleaseComObject(obj);
                 obj = null;
             }
             catch (Exception ex)

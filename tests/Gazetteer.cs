@@ -12,13 +12,14 @@ namespace RoutesToSchool.Tests
     {
         public const string Connection = "Host=localhost;Port=5432;Database=rts;Username=rts;Password=rts";
 
-        /// <summary>Makes a table of the addresses (easting, northing, house number, street, postcode).</summary>
+        /// <summary>Makes a table of the addresses (easting, northing, house number, street, postcode); its
+        /// address column is the house number and street.</summary>
         public static string Table(params object[][] rows)
         {
             string table = "gaz_" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Sql($"CREATE TABLE {table} (easting double precision, northing double precision, houseno integer, street text, postcode text, words tsvector)");
+            Sql($"CREATE TABLE {table} (easting double precision, northing double precision, houseno integer, street text, postcode text, words tsvector, address text)");
             foreach (var r in rows)
-                Sql($"INSERT INTO {table} VALUES ({r[0]}, {r[1]}, {r[2]}, '{r[3]}', '{r[4]}', to_tsvector('{r[2]} {r[3]} {r[4]}'))");
+                Sql($"INSERT INTO {table} VALUES ({r[0]}, {r[1]}, {r[2]}, '{r[3]}', '{r[4]}', to_tsvector('{r[2]} {r[3]} {r[4]}'), '{r[2]} {r[3]}')");
             return table;
         }
 
@@ -56,7 +57,7 @@ namespace RoutesToSchool.Tests
             string xml = "<GazetteerDefinitions xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><DefaultGazetteer><Name>Addresses</Name>" +
                 $"<Database xsi:type=\"{kind}\"><TableName>{table}</TableName>{database}</Database><Fields>" +
                 Field("easting", "Decimal", "e") + Field("northing", "Decimal", "n") + Field("houseno", "Integer", "", true, true) +
-                Field("street", "String", "", true, true) + Field("postcode", "String", "pc", true, true) +
+                Field("street", "String", "", true, true) + Field("postcode", "String", "pc", true, true) + Field("address", "String", "", false, true) +
                 "</Fields></DefaultGazetteer></GazetteerDefinitions>";
             return new Dictionary<string, string> { { "SISGazetteer::Gazetteers$", xml } };
         }

@@ -64,7 +64,7 @@ namespace RoutesToSchool.Tests
             var search = new FormSearchGazetteer(null, gaz);
             search.Show();
             var grid = Host.Field<DataGridView>(search, "dataGridViewFields");
-            Assert.Equal(new[] { "houseno", "street", "postcode" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
+            Assert.Equal(new[] { "houseno", "street", "postcode", "address" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
             using (var ui = new Ui())
             {
                 grid.Rows[0].Cells[1].Value = "9";

@@ -41,7 +41,11 @@ namespace RoutesToSchool.Tests
 
         public static T Field<T>(object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            for (var type = owner.GetType(); ; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null) return (T)field.GetValue(owner);
+            }
         }
 
         public static object Call(object owner, string method, params object[] args)
@@ -78,11 +82,25 @@ namespace RoutesToSchool.Tests
                     }
                     else if (form.Visible && _actions.TryGetValue(form.GetType().Name, out var action) && _handled.Add(form))
                     {
-                        action(form);
+                        // Run from the form's message loop, not inside this tick, so that the
+                        // timer keeps answering the message boxes the action may raise.
+                        form.BeginInvoke(action, form);
                     }
                 }
             };
             _timer.Start();
+        }
+
+        /// <summary>Answers the next file dialog with the path, as a user types it and presses Open or Save.</summary>
+        public Ui OnFileDialog(string path)
+        {
+            _actions["DialogForm"] = f =>
+            {
+                object dialog = Host.Field<object>(f, "owner");
+                Host.Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                Host.Field<Button>(dialog, "openSaveButton").PerformClick();
+            };
+            return this;
         }
 
         public Ui On<T>(Action<T> action) where T : Form

@@ -1,20 +1,26 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Mono.Data.Sqlite;
 
 namespace RoutesToSchool.Tests
 {
     /// <summary>
     /// A school database as routesToSchoolConfig.xml names it (a SQLite file, which the OLE DB
-    /// stand-in reads), on the roads of Map: High Street (0,0)-(1000,0), Church Road
-    /// (500,0)-(500,500) and Mill Lane (1000,0)-(1000,500)-(500,500).
+    /// stand-in reads), on the roads of Map, given from the corner (E, N): High Street (0,0)-(1000,0),
+    /// Church Road (500,0)-(500,500), Mill Lane (1000,0)-(1000,500)-(500,500) and a road on its own
+    /// at (3000,3000)-(3100,3000).
     /// </summary>
     public static class Schools
     {
-        public const string Map = "[Overlay] Roads\n" +
-            "Link 0 0 500 0\nLink 500 0 1000 0\nLink 500 0 500 500\nLink 1000 0 1000 500 500 500\n" +
-            "Link 3000 3000 3100 3000\n" +
-            "Node 0 0\nNode 500 0\nNode 1000 0\nNode 500 500\nNode 3000 3000\nNode 3100 3000\n";
+        public const double E = 450000, N = 207000;
+
+        private static string At(params double[] xy) => string.Join(" ", xy.Select((v, i) => (v + (i % 2 == 0 ? E : N)).ToString()));
+
+        public static readonly string Map = "[Overlay] Roads\n" +
+            $"Link {At(0, 0, 500, 0)}\nLink {At(500, 0, 1000, 0)}\nLink {At(500, 0, 500, 500)}\nLink {At(1000, 0, 1000, 500, 500, 500)}\n" +
+            $"Link {At(3000, 3000, 3100, 3000)}\n" +
+            $"Node {At(0, 0)}\nNode {At(500, 0)}\nNode {At(1000, 0)}\nNode {At(500, 500)}\nNode {At(3000, 3000)}\nNode {At(3100, 3000)}\n";
 
         public static string Database()
         {
@@ -28,7 +34,7 @@ namespace RoutesToSchool.Tests
                         "CREATE TABLE Locations (SchoolRef TEXT, LocationName TEXT, Easting REAL, Northing REAL);" +
                         "CREATE TABLE Tags (TagId INTEGER, TagValue TEXT); CREATE TABLE SchoolTags (SchoolRef TEXT, TagId INTEGER);" +
                         "INSERT INTO Schools VALUES ('S1', 'Hill School'), ('S2', 'Park School'), ('S3', 'Far School');" +
-                        "INSERT INTO Locations VALUES ('S1', 'Main Gate', 700, 520), ('S1', 'Back Gate', 1020, 100), ('S2', 'Front', 3050, 3010), ('S3', 'Gate', 100, 2000);" +
+                        $"INSERT INTO Locations VALUES ('S1', 'Main Gate', {E + 700}, {N + 520}), ('S1', 'Back Gate', {E + 1020}, {N + 100}), ('S2', 'Front', {E + 3050}, {N + 3010}), ('S3', 'Gate', {E + 100}, {N + 2000});" +
                         "INSERT INTO Tags VALUES (1, 'Primary'), (2, 'Secondary'), (3, 'Special');" +
                         "INSERT INTO SchoolTags VALUES ('S1', 2), ('S2', 1), ('S3', 2);";
                     cmd.ExecuteNonQuery();

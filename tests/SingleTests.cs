@@ -19,7 +19,7 @@ namespace RoutesToSchool.Tests
             var loader = new loader(_app);
             var form = new FormSingle(loader);
             form.Show();
-            loader.SelectedPoint = new ClassAddressPoint { Easting = x, Northing = y, AddressLines = { "1 High Street" } };
+            loader.SelectedPoint = new ClassAddressPoint { Easting = Schools.E + x, Northing = Schools.N + y, AddressLines = { "1 High Street" } };
             Host.Field<TextBox>(form, "textBoxPupilForename").Text = "Fred";
             Host.Field<TextBox>(form, "textBoxPupilSurname").Text = "Bloggs";
             Host.Field<TextBox>(form, "textBoxPupilReference").Text = "P1";
@@ -88,13 +88,13 @@ namespace RoutesToSchool.Tests
             Assert.Equal("red", overlay.Props["_pen$"]);
             var route = overlay.Items.Single();
             Assert.Equal("Line", route.Class);
-            Assert.Equal(new[] { 100.0, 0 }, route.Points.First());
-            Assert.Equal(new[] { 700.0, 500 }, route.Points.Last());
+            Assert.Equal(new[] { Schools.E + 100, Schools.N }, route.Points.First());
+            Assert.Equal(new[] { Schools.E + 700, Schools.N + 500 }, route.Points.Last());
             Assert.Equal("Fred Bloggs", route.Props["PupilName$"]);
             Assert.Equal("P1", route.Props["PupilRef$"]);
             Assert.Equal("1100", route.Props["DistanceM$"]);
             Assert.Equal("Main Gate", route.Props["SchoolEntrance$"]);
-            Assert.Equal("75,-25,0,725,525,0", _app.Map.Window["_viewExtent$"]);
+            Assert.Equal("450075,206975,0,450725,207525,0", _app.Map.Window["_viewExtent$"]);
         }
 
         [Fact]
@@ -166,7 +166,7 @@ namespace RoutesToSchool.Tests
         public void ARouteGoesRoundTheNoGoAreaAndOneNoNolHoldsIsOfferedToBeUnset()
         {
             string nol = Host.Temp("areas.nol");
-            File.WriteAllText(nol, "[ALocus] Church Road closed\nPolygon 480 200 520 200 520 300 480 300\n");
+            File.WriteAllText(nol, "[ALocus] Church Road closed\nPolygon 450480 207200 450520 207200 450520 207300 450480 207300\n");
             var profile = Schools.Profile("Route", "No");
             profile["RoutingTools::NoGoLocusName$"] = "Church Road closed";
             FormSingle form;
@@ -181,7 +181,7 @@ namespace RoutesToSchool.Tests
             form.Show();
             Assert.Equal("No go area: Church Road closed", Host.Field<Label>(form, "labelNoGoArea").Text);
             Assert.True(Host.Field<Label>(form, "labelNoGoArea").Visible);
-            Host.Field<loader>(form, "_loader").SelectedPoint = new ClassAddressPoint { Easting = 100, Northing = 20 };
+            Host.Field<loader>(form, "_loader").SelectedPoint = new ClassAddressPoint { Easting = Schools.E + 100, Northing = Schools.N + 20 };
             Choose(form, "Hill School", "Main Gate");
             Assert.Empty(Calculate(form));
             Assert.Equal("1700", Text(form, "textBoxMetres"));
@@ -206,16 +206,16 @@ namespace RoutesToSchool.Tests
         public void SnappingWidensTheSearchByDoublingWhileWithinTheSnapRadius()
         {
             var form = Open(Schools.Profile());
-            object[] args = { 100.0, 15.0, 0.0, 0.0, 0.0 };
+            object[] args = { Schools.E + 100, Schools.N + 15, 0.0, 0.0, 0.0 };
             Assert.True((bool)Host.Call(form, "mapSnapToTopology", args));
-            Assert.Equal(new object[] { 100.0, 0.0, 15.0 }, args.Skip(2));
+            Assert.Equal(new object[] { Schools.E + 100, Schools.N, 15.0 }, args.Skip(2));
 
-            args = new object[] { 100.0, 300.0, 0.0, 0.0, 0.0 };
+            args = new object[] { Schools.E + 100, Schools.N + 300, 0.0, 0.0, 0.0 };
             Assert.True((bool)Host.Call(form, "mapSnapToTopology", args));
-            Assert.Equal(new object[] { 100.0, 0.0, 300.0 }, args.Skip(2));
+            Assert.Equal(new object[] { Schools.E + 100, Schools.N, 300.0 }, args.Skip(2));
 
             // 330 away: the passes are 10, 20 ... 320, and 640 is past the snap radius of 500.
-            Assert.False((bool)Host.Call(form, "mapSnapToTopology", 100.0, 330.0, 0.0, 0.0, 0.0));
+            Assert.False((bool)Host.Call(form, "mapSnapToTopology", Schools.E + 100, Schools.N + 330, 0.0, 0.0, 0.0));
         }
 
         [Fact]

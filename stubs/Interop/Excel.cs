@@ -87,7 +87,7 @@ namespace Microsoft.Office.Interop.Excel
         public dynamic this[int row, int column]
         {
             get { return new Range(_sheet, _sheet.Cell(row, column)); }
-            set { _sheet.Cell(row, column).Value = value; }
+            set { _sheet.Cell(row, column).Value = value ?? ""; }
         }
 
         public object value2
