@@ -401,6 +401,7 @@ namespace RoutesToSchool
                         MessageBox.Show(new Form { TopMost = true }, wrongSwdMessage(), Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                     }
+                    _sis.SetInt(5, i, "_status&", 0);   //hide this route overlay again before the next plot
                 }
                 //restore the overlay statuses and remove the guid property
                 foreach (ClassOverlay overlay in checkedListBoxRouteOverlays.Items)

@@ -482,10 +482,8 @@ namespace RoutesToSchool
             double newX = 0;
             double newY = 0;
             sis.SplitPos(ref posX, ref posY, ref vp, GetPhotoWorldCentre(sis));
-            // The offset from the target is added back, which moves the centre to the point
-            // reflected through the current centre rather than to X,Y.
-            newX = posX - X;
-            newY = posY - Y;
+            newX = X - posX;
+            newY = Y - posY;
             sis.SetPhotoWorldCentre(posX + newX, posY + newY, vp);
         }
 

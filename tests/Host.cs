@@ -66,6 +66,7 @@ namespace RoutesToSchool.Tests
         private readonly Timer _timer = new Timer { Interval = 50 };
         private readonly Dictionary<string, Action<Form>> _actions = new Dictionary<string, Action<Form>>();
         private readonly HashSet<Form> _handled = new HashSet<Form>();
+        private Exception _error;
         public List<string> Messages { get; } = new List<string>();
 
         public Ui(string answer = "OK")
@@ -83,8 +84,13 @@ namespace RoutesToSchool.Tests
                     else if (form.Visible && _actions.TryGetValue(form.GetType().Name, out var action) && _handled.Add(form))
                     {
                         // Run from the form's message loop, not inside this tick, so that the
-                        // timer keeps answering the message boxes the action may raise.
-                        form.BeginInvoke(action, form);
+                        // timer keeps answering the message boxes the action may raise. A failed
+                        // action closes its form and fails the test when this is disposed.
+                        form.BeginInvoke((Action)(() =>
+                        {
+                            try { action(form); }
+                            catch (Exception ex) { _error = _error ?? ex; form.Close(); }
+                        }));
                     }
                 }
             };
@@ -109,6 +115,10 @@ namespace RoutesToSchool.Tests
             return this;
         }
 
-        public void Dispose() => _timer.Dispose();
+        public void Dispose()
+        {
+            _timer.Dispose();
+            if (_error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(_error).Throw();
+        }
     }
 }

@@ -7,6 +7,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using UglyToad.PdfPig.Content;
+using UglyToad.PdfPig.Core;
+using UglyToad.PdfPig.Fonts.Standard14Fonts;
+using UglyToad.PdfPig.Writer;
 
 namespace Cadcorp.SIS.GisLink.Library
 {
@@ -64,6 +69,7 @@ namespace Cadcorp.SIS.GisLink.Library
             if (objectType == 4 && name == "_nOverlay&") return Map.Overlays.Count;
             if (objectType == 5 && name == "_name$") return Map.Overlays[index].Name;
             if (objectType == 5 && name == "_nDataset&") return index + 1;
+            if (objectType == 5 && name == "_status&" && !Map.Overlays[index].Props.ContainsKey(name)) return 2;   // shown
             if (objectType == 0) return ItemProp(Current, name);
             Props(objectType, index).TryGetValue(name, out object value);
             return value;
@@ -79,6 +85,8 @@ namespace Cadcorp.SIS.GisLink.Library
                 case "_ox#": return item.Points[0][0];
                 case "_oy#": return item.Points[0][1];
                 case "_length#": return Geometry.Length(item.Points);
+                case "_sx#": return item.Points.Max(p => p[0]) - item.Points.Min(p => p[0]);
+                case "_sy#": return item.Points.Max(p => p[1]) - item.Points.Min(p => p[1]);
                 case "_attributes$": return string.Join(" ", item.Props.Keys.Where(k => !k.StartsWith("_")));
             }
             item.Props.TryGetValue(name, out object value);
@@ -352,21 +360,105 @@ namespace Cadcorp.SIS.GisLink.Library
         #endregion
     }
 
-    // Printing: drawings, print templates and PDF export.
+    // Printing: drawings, print templates and PDF export. No map is rendered: a drawing holds the
+    // template's items in paper metres; its Photo items are map frames that keep the world centre
+    // (_photoX#, _photoY#), the scale (_photoscale#: ground metres per paper metre) and the names of
+    // the overlays they show (_photoOverlays$).
     public partial class MapManager
     {
-        public void Compose() => throw new NotImplementedException();
-        public void SwdNew() => throw new NotImplementedException();
-        public void SetViewPrj(string projection) => throw new NotImplementedException();
-        public void PlacePrintTemplate(string name, double x, double y) => throw new NotImplementedException();
-        public string GetDatasetExtent(int dataset) => throw new NotImplementedException();
-        public void SwdClose(int save) => throw new NotImplementedException();
-        public void SwdSaveAs(string path) => throw new NotImplementedException();
-        public void ExportPdf(string path, string size, string options) => throw new NotImplementedException();
-        public int GetNumWnd() => throw new NotImplementedException();
-        public void ActivateWnd(int index) => throw new NotImplementedException();
-        public string GetPhotoWorldPos(double x, double y) => throw new NotImplementedException();
-        public void SetPhotoWorldCentre(double x, double y, double z) => throw new NotImplementedException();
+        /// <summary>The current window is the one the next print template's photo items show.</summary>
+        public void Compose() => _app.Composed = Map;
+
+        /// <summary>A new, empty drawing window, made current. Named lists, filters, loci and schemas are the host's, shared by its windows.</summary>
+        public void SwdNew()
+        {
+            var drawing = new SisMap { Lists = Map.Lists, Filters = Map.Filters, Loci = Map.Loci, Schemas = Map.Schemas };
+            drawing.Window["_nDefaultOverlay&"] = 0;
+            _app.Windows.Add(drawing);
+            _app.Map = drawing;
+        }
+
+        public void SetViewPrj(string projection) => Map.Window["_viewPrj$"] = projection;
+
+        /// <summary>Copies the items of the loaded print template into the current drawing, as drawn in the NOL.</summary>
+        public void PlacePrintTemplate(string name, double x, double y)
+        {
+            var template = _app.Nols.SelectMany(n => n.Entries).FirstOrDefault(e => e.Type == "APrintTemplate" && e.Name == name);
+            if (template == null) throw new ArgumentException("No print template " + name);
+            if (Map.Overlays.Count == 0) CreateInternalOverlay(name, 0);
+            var shown = _app.Composed == null ? "" : string.Join(", ", _app.Composed.Overlays
+                .Where(o => !o.Props.TryGetValue("_status&", out object status) || Convert.ToInt32(status) != 0).Select(o => o.Name));
+            foreach (var source in template.Items)
+            {
+                var item = new SisItem { Id = Map.NextId++, Class = source.Class, Points = source.Points.Select(p => (double[])p.Clone()).ToList(), Props = new Dictionary<string, object>(source.Props) };
+                if (item.Class == "Photo") item.Props["_photoOverlays$"] = shown;
+                Map.Overlays[0].Items.Add(item);
+            }
+        }
+
+        public string GetDatasetExtent(int dataset) => Extent(Map.Overlays[dataset - 1].Items.SelectMany(i => i.Points));
+
+        /// <summary>Closes the current window; the last one opened before it becomes current.</summary>
+        public void SwdClose(int save)
+        {
+            _app.Windows.Remove(Map);
+            _app.Map = _app.Windows.LastOrDefault();
+        }
+
+        /// <summary>Writes the current drawing in this stand-in's map format.</summary>
+        public void SwdSaveAs(string path) => SisText.Write(path, Map.Overlays);
+
+        /// <summary>
+        /// A one-page PDF of the paper size asked for ("A4@300", "A3*@150": '*' is landscape), with
+        /// each text item at its place and each photo item's frame, world centre, scale and overlays.
+        /// </summary>
+        public void ExportPdf(string path, string size, string options)
+        {
+            var paper = size.Split('@')[0];
+            var builder = new PdfDocumentBuilder();
+            var font = builder.AddStandard14Font(Standard14Font.Helvetica);
+            var page = builder.AddPage((PageSize)Enum.Parse(typeof(PageSize), paper.TrimEnd('*')), !paper.EndsWith("*"));
+            const double points = 72 / 0.0254;
+            foreach (var item in Map.Overlays.SelectMany(o => o.Items))
+            {
+                double x = item.Points[0][0] * points, y = item.Points[0][1] * points;
+                if (item.Class == "Text")
+                    page.AddText(Convert.ToString(ItemProp(item, "_text$") ?? ""), 10, new PdfPoint(x, y), font);
+                else if (item.Class == "Photo")
+                {
+                    page.DrawRectangle(new PdfPoint(x, y), Convert.ToDouble(ItemProp(item, "_sx#")) * points, Convert.ToDouble(ItemProp(item, "_sy#")) * points);
+                    page.AddText(string.Format(CultureInfo.InvariantCulture, "Centre {0:0}, {1:0}  Scale 1:{2:0}  Overlays: {3}",
+                        ItemProp(item, "_photoX#") ?? 0.0, ItemProp(item, "_photoY#") ?? 0.0, ItemProp(item, "_photoscale#") ?? 1.0, ItemProp(item, "_photoOverlays$")), 8, new PdfPoint(x + 5, y + 5), font);
+                }
+            }
+            foreach (Match option in Regex.Matches(options, "(\\w+)=\"([^\"]*)\""))
+            {
+                if (option.Groups[1].Value == "Title") builder.DocumentInformation.Title = option.Groups[2].Value;
+                if (option.Groups[1].Value == "Author") builder.DocumentInformation.Author = option.Groups[2].Value;
+            }
+            File.WriteAllBytes(path.Replace('\\', Path.DirectorySeparatorChar), builder.Build());
+        }
+
+        public int GetNumWnd() => _app.Windows.Count;
+
+        public void ActivateWnd(int index) => _app.Map = _app.Windows[index];
+
+        /// <summary>The world position of a paper position in the current photo item.</summary>
+        public string GetPhotoWorldPos(double x, double y)
+        {
+            var photo = Current;
+            double x1 = 0, y1 = 0, z = 0, x2 = 0, y2 = 0;
+            SplitExtent(ref x1, ref y1, ref z, ref x2, ref y2, ref z, Extent(photo.Points));
+            double scale = Convert.ToDouble(ItemProp(photo, "_photoscale#") ?? 1.0);
+            return Pos(Convert.ToDouble(ItemProp(photo, "_photoX#") ?? 0.0) + (x - (x1 + x2) / 2) * scale,
+                Convert.ToDouble(ItemProp(photo, "_photoY#") ?? 0.0) + (y - (y1 + y2) / 2) * scale);
+        }
+
+        public void SetPhotoWorldCentre(double x, double y, double z)
+        {
+            Current.Props["_photoX#"] = x;
+            Current.Props["_photoY#"] = y;
+        }
     }
 
     /// <summary>A map manager the plug-in holds while it edits the map.</summary>

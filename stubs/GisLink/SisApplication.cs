@@ -55,19 +55,24 @@ namespace Cadcorp.SIS.GisLink.Library
     }
 
     /// <summary>
-    /// The host as a plug-in sees it: one ribbon group, the open map (null when none is open), the
-    /// profile and the loaded NOL files.
+    /// The host as a plug-in sees it: one ribbon group, the open windows (the map and any drawings
+    /// made for printing) with the current one (null when none is open), the profile and the
+    /// loaded NOL files.
     /// </summary>
     public class SisApplication
     {
         public SisApplication(SisMap map, Profile profile)
         {
             Map = map;
+            if (map != null) Windows.Add(map);
             Profile = profile;
         }
 
         public SisRibbonGroup RibbonGroup { get; } = new SisRibbonGroup();
-        public SisMap Map { get; }
+        public List<SisMap> Windows { get; } = new List<SisMap>();
+        public SisMap Map { get; set; }
+        /// <summary>The window that the photo items of the next print template show (Compose).</summary>
+        public SisMap Composed { get; set; }
         public Profile Profile { get; }
         public List<Nol> Nols { get; } = new List<Nol>();
 

@@ -89,7 +89,7 @@ namespace Cadcorp.SIS.GisLink.Library
 
         private static IEnumerable<string> PropLines(Dictionary<string, object> props)
         {
-            return props.Where(p => !p.Key.StartsWith("_") || p.Key == "_text$" || p.Key == "_pen$")
+            return props.Where(p => !p.Key.StartsWith("_") || p.Key == "_text$" || p.Key == "_pen$" || p.Key.StartsWith("_photo"))
                 .Select(p => "  " + p.Key + "=" + Convert.ToString(p.Value, CultureInfo.InvariantCulture).Replace("\r", "").Replace("\n", " "));
         }
 
