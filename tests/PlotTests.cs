@@ -23,7 +23,7 @@ namespace RoutesToSchool.Tests
             var loader = new loader(_app);
             var form = new FormSingle(loader);
             form.Show();
-            loader.SelectedPoint = new ClassAddressPoint { Easting = E + 100, Northing = N + 20, AddressLines = { "1 High Street" } };
+            loader.SelectedPoint = new ClassAddressPoint { Easting = E + 100, Northing = N + 20, AddressLines = { "1 High Street", "Town" } };
             Host.Field<TextBox>(form, "textBoxPupilForename").Text = "Fred";
             foreach (string entrance in entrances)
             {
@@ -88,7 +88,7 @@ namespace RoutesToSchool.Tests
                 Assert.Equal(new[] { 595, 842 }, new[] { (int)Math.Round(page.Width), (int)Math.Round(page.Height) });
                 Assert.Equal(main, doc.Information.Title);
                 string text = string.Join(" ", page.GetWords().Select(w => w.Text));
-                foreach (string expected in new[] { main, "1 High Street", "Hill School", "Main Gate", "1100", "Scale 1:3703.7", $"Centre {E + 400}, {N + 250} Scale 1:3704 Overlays: Roads, {main}" })
+                foreach (string expected in new[] { main, "1 High Street Town", "Hill School", "Main Gate", "1100", "Scale 1:3703.7", $"Centre {E + 400}, {N + 250} Scale 1:3704 Overlays: Roads, {main}" })
                     Assert.True(text.Contains(expected), text);
             }
             var drawing = SisText.Read(Path.Combine(swd, main + ".swd")).Single();

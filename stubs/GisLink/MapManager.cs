@@ -423,7 +423,10 @@ namespace Cadcorp.SIS.GisLink.Library
             {
                 double x = item.Points[0][0] * points, y = item.Points[0][1] * points;
                 if (item.Class == "Text")
-                    page.AddText(Convert.ToString(ItemProp(item, "_text$") ?? ""), 10, new PdfPoint(x, y), font);
+                {
+                    string[] lines = Convert.ToString(ItemProp(item, "_text$") ?? "").Replace("\r", "").Split('\n');
+                    for (int i = 0; i < lines.Length; i++) page.AddText(lines[i], 10, new PdfPoint(x, y - 11 * i), font);
+                }
                 else if (item.Class == "Photo")
                 {
                     page.DrawRectangle(new PdfPoint(x, y), Convert.ToDouble(ItemProp(item, "_sx#")) * points, Convert.ToDouble(ItemProp(item, "_sy#")) * points);
