@@ -174,7 +174,7 @@ namespace Cadcorp.SIS.GisLink.Library
         #region lists, filters and loci
         private List<SisItem> List(string name)
         {
-            if (!Map.Lists.TryGetValue(name, out var list)) Map.Lists[name] = list = new List<SisItem>();
+            if (!_app.Lists.TryGetValue(name, out var list)) _app.Lists[name] = list = new List<SisItem>();
             return list;
         }
 
@@ -190,7 +190,7 @@ namespace Cadcorp.SIS.GisLink.Library
         public void CreateClassTreeFilter(string name, string classes)
         {
             var rules = classes.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            Map.Filters[name] = item =>
+            _app.Filters[name] = item =>
             {
                 bool pass = true;
                 foreach (string rule in rules)
@@ -202,25 +202,25 @@ namespace Cadcorp.SIS.GisLink.Library
         public void CreatePropertyFilter(string name, string expression)
         {
             var test = new Expression(expression);
-            Map.Filters[name] = item => test.Test(p => ItemProp(item, p));
+            _app.Filters[name] = item => test.Test(p => ItemProp(item, p));
         }
 
         /// <summary>Mode 1: items that pass both filters.</summary>
         public void CombineFilter(string name, string filter1, string filter2, int mode)
         {
-            var a = Map.Filters[filter1];
-            var b = Map.Filters[filter2];
-            Map.Filters[name] = mode == 1 ? (Func<SisItem, bool>)(i => a(i) && b(i)) : i => a(i) || b(i);
+            var a = _app.Filters[filter1];
+            var b = _app.Filters[filter2];
+            _app.Filters[name] = mode == 1 ? (Func<SisItem, bool>)(i => a(i) && b(i)) : i => a(i) || b(i);
         }
 
-        public void CreateListFromOverlay(int overlay, string list) => Map.Lists[list] = Map.Overlays[overlay].Items.ToList();
+        public void CreateListFromOverlay(int overlay, string list) => _app.Lists[list] = Map.Overlays[overlay].Items.ToList();
 
         public void SetListStr(string list, string name, string value) => List(list).ForEach(i => i.Props[name] = value);
 
         /// <summary>Mode 2: the items of both lists.</summary>
         public void CombineLists(string result, string list1, string list2, int mode)
         {
-            Map.Lists[result] = List(list1).Union(List(list2)).ToList();
+            _app.Lists[result] = List(list1).Union(List(list2)).ToList();
         }
 
         /// <summary>Deletes the list's items from the map.</summary>
@@ -234,7 +234,7 @@ namespace Cadcorp.SIS.GisLink.Library
 
         public void CreateCircleLocus(string name, double x, double y, double radius)
         {
-            Map.Loci[name] = item => item.Points.Count > 0 && Geometry.Closest(item.Points, x, y).Distance <= radius;
+            _app.Loci[name] = item => item.Points.Count > 0 && Geometry.Closest(item.Points, x, y).Distance <= radius;
         }
 
         /// <summary>Items touching the circle are found whatever mode is asked for.</summary>
@@ -242,7 +242,7 @@ namespace Cadcorp.SIS.GisLink.Library
 
         private bool Passes(SisItem item, string filter, string locus)
         {
-            return (string.IsNullOrEmpty(filter) || Map.Filters[filter](item)) && (string.IsNullOrEmpty(locus) || Map.Loci[locus](item));
+            return (string.IsNullOrEmpty(filter) || _app.Filters[filter](item)) && (string.IsNullOrEmpty(locus) || _app.Loci[locus](item));
         }
 
         /// <summary>Adds the items of every overlay that pass the filter and the locus to the list.</summary>
@@ -306,15 +306,15 @@ namespace Cadcorp.SIS.GisLink.Library
         /// <summary>Starts the schema of that name, or an empty one for "".</summary>
         public void LoadSchema(string name)
         {
-            _schema = Map.Schemas.TryGetValue(name ?? "", out var columns) ? columns.ToList() : new List<string>();
+            _schema = _app.Schemas.TryGetValue(name ?? "", out var columns) ? columns.ToList() : new List<string>();
         }
 
         public void InsertSchemaColumn(string name, int position) => _schema.Insert(Math.Min(position, _schema.Count), name);
 
-        public void StoreSchema(string name) => Map.Schemas[name] = _schema.ToList();
+        public void StoreSchema(string name) => _app.Schemas[name] = _schema.ToList();
 
         /// <summary>The overlay keeps the schema's columns in its "_schema$" property.</summary>
-        public void SetOverlaySchema(int overlay, string name) => Map.Overlays[overlay].Props["_schema$"] = string.Join(" ", Map.Schemas[name]);
+        public void SetOverlaySchema(int overlay, string name) => Map.Overlays[overlay].Props["_schema$"] = string.Join(" ", _app.Schemas[name]);
         #endregion
 
         #region routing
@@ -369,10 +369,10 @@ namespace Cadcorp.SIS.GisLink.Library
         /// <summary>The current window is the one the next print template's photo items show.</summary>
         public void Compose() => _app.Composed = Map;
 
-        /// <summary>A new, empty drawing window, made current. Named lists, filters, loci and schemas are the host's, shared by its windows.</summary>
+        /// <summary>A new, empty drawing window, made current.</summary>
         public void SwdNew()
         {
-            var drawing = new SisMap { Lists = Map.Lists, Filters = Map.Filters, Loci = Map.Loci, Schemas = Map.Schemas };
+            var drawing = new SisMap();
             drawing.Window["_nDefaultOverlay&"] = 0;
             _app.Windows.Add(drawing);
             _app.Map = drawing;

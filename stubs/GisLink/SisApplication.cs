@@ -76,6 +76,12 @@ namespace Cadcorp.SIS.GisLink.Library
         public Profile Profile { get; }
         public List<Nol> Nols { get; } = new List<Nol>();
 
+        // Named lists, filters, loci and schemas belong to the host session, shared by its windows.
+        public Dictionary<string, List<SisItem>> Lists { get; } = new Dictionary<string, List<SisItem>>();
+        public Dictionary<string, Func<SisItem, bool>> Filters { get; } = new Dictionary<string, Func<SisItem, bool>>();
+        public Dictionary<string, Func<SisItem, bool>> Loci { get; } = new Dictionary<string, Func<SisItem, bool>>();
+        public Dictionary<string, List<string>> Schemas { get; } = new Dictionary<string, List<string>>();
+
         /// <summary>Throws when no map is open, as the host does.</summary>
         public MapEditor TakeoverMapEditor()
         {

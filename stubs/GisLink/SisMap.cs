@@ -109,10 +109,6 @@ namespace Cadcorp.SIS.GisLink.Library
         public int NextId = 1;
         public SisItem CurrentItem;
         public List<double[]> Pending = new List<double[]>();
-        public Dictionary<string, List<SisItem>> Lists = new Dictionary<string, List<SisItem>>();
-        public Dictionary<string, Func<SisItem, bool>> Filters = new Dictionary<string, Func<SisItem, bool>>();
-        public Dictionary<string, List<string>> Schemas = new Dictionary<string, List<string>>();
-        public Dictionary<string, Func<SisItem, bool>> Loci = new Dictionary<string, Func<SisItem, bool>>();
 
         public static SisMap Load(string path)
         {
