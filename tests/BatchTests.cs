@@ -40,8 +40,6 @@ namespace RoutesToSchool.Tests
             return path;
         }
 
-        private static void Choose(ComboBox combo, string item) => combo.SelectedIndex = combo.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf(item);
-
         /// <summary>"Select Address File": the workbook, then its column mapping.</summary>
         private static List<string> SelectAddressFile(FormBatch form, string path, Action<FormAddressFileStructure> mapping)
         {
@@ -54,8 +52,8 @@ namespace RoutesToSchool.Tests
 
         private static List<string[]> Calculate(FormBatch form, string school, string entrance)
         {
-            Choose(Host.Field<ComboBox>(form, "comboBoxSchool"), school);
-            Choose(Host.Field<ComboBox>(form, "comboBoxLocation"), entrance);
+            Host.Choose(Host.Field<ComboBox>(form, "comboBoxSchool"), school);
+            Host.Choose(Host.Field<ComboBox>(form, "comboBoxLocation"), entrance);
             string output = Host.Temp("distances.xlsx");
             using (var ui = new Ui().OnFileDialog(output))
             {
@@ -81,11 +79,11 @@ namespace RoutesToSchool.Tests
 
         private static void MapColumns(FormAddressFileStructure f)
         {
-            Choose(Host.Field<ComboBox>(f, "comboBoxExcelAddress"), "B - Address");
-            Choose(Host.Field<ComboBox>(f, "comboBoxExcelPostcode"), "C - Postcode");
-            Choose(Host.Field<ComboBox>(f, "comboBoxExcelEasting"), "D - Easting");
-            Choose(Host.Field<ComboBox>(f, "comboBoxExcelNorthing"), "E - Northing");
-            Choose(Host.Field<ComboBox>(f, "comboBoxGazetteerAddress"), "address");
+            Host.Choose(Host.Field<ComboBox>(f, "comboBoxExcelAddress"), "B - Address");
+            Host.Choose(Host.Field<ComboBox>(f, "comboBoxExcelPostcode"), "C - Postcode");
+            Host.Choose(Host.Field<ComboBox>(f, "comboBoxExcelEasting"), "D - Easting");
+            Host.Choose(Host.Field<ComboBox>(f, "comboBoxExcelNorthing"), "E - Northing");
+            Host.Choose(Host.Field<ComboBox>(f, "comboBoxGazetteerAddress"), "address");
             Host.Click(f, "buttonOk");
         }
 
@@ -130,10 +128,10 @@ namespace RoutesToSchool.Tests
             var messages = SelectAddressFile(form, Workbook(new object[] { 1, "1 High Street", 450100, 207020 }), f =>
             {
                 headings = Host.Field<CheckBox>(f, "checkBoxHeaderRow").Checked;
-                Choose(Host.Field<ComboBox>(f, "comboBoxExcelAddress"), "B - 1 High Street");
-                Choose(Host.Field<ComboBox>(f, "comboBoxExcelEasting"), "C - 450100");
+                Host.Choose(Host.Field<ComboBox>(f, "comboBoxExcelAddress"), "B - 1 High Street");
+                Host.Choose(Host.Field<ComboBox>(f, "comboBoxExcelEasting"), "C - 450100");
                 Host.Click(f, "buttonOk");
-                Choose(Host.Field<ComboBox>(f, "comboBoxExcelEasting"), "- none");
+                Host.Choose(Host.Field<ComboBox>(f, "comboBoxExcelEasting"), "- none");
                 Host.Click(f, "buttonOk");
                 Host.Click(f, "buttonClose");
             });

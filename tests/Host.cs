@@ -54,6 +54,9 @@ namespace RoutesToSchool.Tests
         }
 
         public static void Click(object form, string button) => Field<Button>(form, button).PerformClick();
+
+        /// <summary>Selects the combo's item shown as the text (none when it has no such item).</summary>
+        public static void Choose(ComboBox combo, string item) => combo.SelectedIndex = combo.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf(item);
     }
 
     /// <summary>

@@ -27,11 +27,8 @@ namespace RoutesToSchool.Tests
             Host.Field<TextBox>(form, "textBoxPupilForename").Text = "Fred";
             foreach (string entrance in entrances)
             {
-                foreach (var (combo, item) in new[] { ("comboBoxSchool", "Hill School"), ("comboBoxLocation", entrance) })
-                {
-                    var box = Host.Field<ComboBox>(form, combo);
-                    box.SelectedIndex = box.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf(item);
-                }
+                Host.Choose(Host.Field<ComboBox>(form, "comboBoxSchool"), "Hill School");
+                Host.Choose(Host.Field<ComboBox>(form, "comboBoxLocation"), entrance);
                 using (var ui = new Ui())
                 {
                     Host.Call(form, "buttonCalculateRoute_Click", null, EventArgs.Empty);

@@ -28,11 +28,9 @@ namespace RoutesToSchool.Tests
 
         private static void Choose(FormSingle form, string school, string entrance = null)
         {
-            var schools = Host.Field<ComboBox>(form, "comboBoxSchool");
-            schools.SelectedIndex = schools.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf(school);
+            Host.Choose(Host.Field<ComboBox>(form, "comboBoxSchool"), school);
             if (entrance == null) return;
-            var entrances = Host.Field<ComboBox>(form, "comboBoxLocation");
-            entrances.SelectedIndex = entrances.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf(entrance);
+            Host.Choose(Host.Field<ComboBox>(form, "comboBoxLocation"), entrance);
         }
 
         private static List<string> Calculate(FormSingle form)
