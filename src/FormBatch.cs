@@ -1312,6 +1312,8 @@ namespace RoutesToSchool
 
             }
 
+            this._sis.EmptyList("export");
+
             // Delete the points
             if (this._sis.ScanOverlay("points", overlayNo, "PointFilter", "") > 0)
             {

@@ -107,6 +107,10 @@ namespace RoutesToSchool.Tests
             Assert.All(overlay.Items, i => Assert.Equal("Line", i.Class));
             Assert.Equal("Somewhere", overlay.Items[1].Props["StartAddress$"]);
             Assert.StartsWith("StartAddress$ StartAddressX# StartAddressY# SchoolName$", (string)overlay.Props["_schema$"]);
+
+            // A second run in the same session writes its own results, not the first run's.
+            rows = Calculate(form, "Hill School", "Main Gate");
+            Assert.Equal(new[] { "Main Gate", "1100" }, new[] { rows[1][4], rows[1][7] });
         }
 
         [Fact]
