@@ -611,9 +611,8 @@ namespace RoutesToSchool
             FBD.ShowNewFolderButton = true;
             if (!string.IsNullOrWhiteSpace(textBoxFolderSWD.Text))
             {
-                // The starting path is the parent of the saved folder. A path with no backslash
-                // makes LastIndexOf return -1, and Substring then throws.
-                FBD.SelectedPath = textBoxFolderSWD.Text.Substring(0, textBoxFolderSWD.Text.LastIndexOf(@"\"));
+                // The starting path is the parent of the saved folder.
+                FBD.SelectedPath = Path.GetDirectoryName(textBoxFolderSWD.Text);
             }
             if (FBD.ShowDialog() == DialogResult.OK)
             {
@@ -629,7 +628,7 @@ namespace RoutesToSchool
             FBD.ShowNewFolderButton = true;
             if (!string.IsNullOrWhiteSpace(textBoxFolderPDF.Text))
             {
-                FBD.SelectedPath = textBoxFolderPDF.Text.Substring(0, textBoxFolderPDF.Text.LastIndexOf(@"\"));
+                FBD.SelectedPath = Path.GetDirectoryName(textBoxFolderPDF.Text);
             }
             if (FBD.ShowDialog() == DialogResult.OK)
             {

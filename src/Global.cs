@@ -192,14 +192,14 @@ namespace RoutesToSchool
         public static string getFileNameFromFullPath(string filename)
 
         {
-            return System.Text.RegularExpressions.Regex.Match(filename, @"^.*\\(?<Name>.*\.\w+)$", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Groups["Name"].ToString();
+            return System.Text.RegularExpressions.Regex.Match(filename, @"^.*[\\/](?<Name>.*\.\w+)$", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Groups["Name"].ToString();
         }
         public static string GetFolderFromFileName(string fileName)
 
         {
-            // Everything before the last backslash, provided the last part has an extension;
+            // Everything before the last backslash or slash, provided the last part has an extension;
             // "C:\a\b.dll" gives "C:\a".
-            return System.Text.RegularExpressions.Regex.Match(fileName, @"^(?<Path>.*)\\.*\.\w+$", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Groups["Path"].ToString();
+            return System.Text.RegularExpressions.Regex.Match(fileName, @"^(?<Path>.*)[\\/].*\.\w+$", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Groups["Path"].ToString();
         }
 
         /// <summary>

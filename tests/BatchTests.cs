@@ -92,7 +92,9 @@ namespace RoutesToSchool.Tests
         {
             var form = Open("Route", "Yes");
             Assert.Empty(SelectAddressFile(form, Workbook(Pupils), MapColumns));
+            Assert.Equal("pupils.xlsx", Host.Field<TextBox>(form, "textBoxAddressFile").Text);
             var rows = Calculate(form, "Hill School", "- nearest entrance");
+            Assert.True(System.IO.Directory.Exists(_app.Profile.Get("RoutesToSchool::Spreadsheet::Folder$", "")));
 
             Assert.Equal(new[] { "Address", "Address X", "Address Y", "School Name", "School Entrance", "School Entrance X", "School Entrance Y",
                 "Distance in M", "Distance in KM", "Distance in Yards", "Distance in Miles", "(Address Matched)" }, rows[0]);
@@ -144,6 +146,13 @@ namespace RoutesToSchool.Tests
                 "If Easting and Northing are none then the Gazetteer Address column must be selected" }, messages);
             Assert.Equal("B - 1 High Street", _app.Profile.Get("RoutesToSchool::Excel::Address$", ""));
             Assert.Equal("No address file selected", Host.Field<TextBox>(form, "textBoxAddressFile").Text);
+        }
+
+        [Fact]
+        public void FileNamesAndFoldersAreTakenAtEitherSeparatorAndOnlyWithAnExtension()
+        {
+            Assert.Equal(new[] { "b.xlsx", "b.dll", "" }, new[] { "/tmp/a/b.xlsx", @"C:\a\b.dll", "/tmp/a/b" }.Select(p => (string)Host.Global("getFileNameFromFullPath", p)));
+            Assert.Equal(new[] { "/tmp/a", @"C:\a", "" }, new[] { "/tmp/a/b.xlsx", @"C:\a\b.dll", "/tmp/a/b" }.Select(p => (string)Host.Global("GetFolderFromFileName", p)));
         }
 
         [Fact]

@@ -53,6 +53,10 @@ namespace RoutesToSchool.Tests
             return owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
         }
 
+        /// <summary>Calls a static method of the plug-in's Global class.</summary>
+        public static object Global(string method, params object[] args) =>
+            typeof(loader).Assembly.GetType("RoutesToSchool.Global").GetMethod(method).Invoke(null, args);
+
         public static void Click(object form, string button) => Field<Button>(form, button).PerformClick();
 
         /// <summary>Selects the combo's item shown as the text (none when it has no such item).</summary>
@@ -109,6 +113,13 @@ namespace RoutesToSchool.Tests
                 Host.Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
                 Host.Field<Button>(dialog, "openSaveButton").PerformClick();
             };
+            return this;
+        }
+
+        /// <summary>Answers the next folder browser with OK, taking the folder it opened at.</summary>
+        public Ui OnFolderDialog()
+        {
+            _actions["DialogForm"] = f => Host.Field<Button>(Host.Field<object>(f, "owner"), "okButton").PerformClick();
             return this;
         }
 

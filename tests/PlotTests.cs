@@ -48,9 +48,6 @@ namespace RoutesToSchool.Tests
             }
         }
 
-        private static object Global(string method, params object[] args) =>
-            typeof(loader).Assembly.GetType("RoutesToSchool.Global").GetMethod(method).Invoke(null, args);
-
         private static string Folder() => Path.GetDirectoryName(Host.Temp("x"));
 
         [Fact]
@@ -123,6 +120,26 @@ namespace RoutesToSchool.Tests
         }
 
         [Fact]
+        public void TheFolderButtonsOpenTheBrowserAtTheParentOfTheFolderSet()
+        {
+            string folder = Folder(), plots = Directory.CreateDirectory(Path.Combine(folder, "plots")).FullName;
+            var form = Measure(Schools.Profile(), "Main Gate");
+            var messages = Print(form, f =>
+            {
+                foreach (var (output, button) in new[] { ("PDF", "buttonBrowsePDFFolder"), ("SWD", "buttonBrowseSwdFolder") })
+                {
+                    Host.Field<CheckBox>(f, "checkBox" + output).Checked = true;
+                    Host.Field<TextBox>(f, "textBoxFolder" + output).Text = plots;
+                    using (new Ui().OnFolderDialog()) Host.Click(f, button);
+                    Assert.Equal(folder, Host.Field<TextBox>(f, "textBoxFolder" + output).Text);
+                }
+                Host.Click(f, "buttonClose");
+            });
+            Assert.Empty(messages);
+            Assert.Equal(folder, _app.Profile.Get("RoutesToSchool::SWD::Folder$", ""));
+        }
+
+        [Fact]
         public void ThePhotoScaleCentrePaperSizeAndFillInsFollowTheirRules()
         {
             Measure(Schools.Profile());
@@ -140,11 +157,11 @@ namespace RoutesToSchool.Tests
             sis.Compose();
             sis.SwdNew();
             sis.PlacePrintTemplate(Template, 0d, 1d);
-            Global("OpenPhotoItem", sis);
+            Host.Global("OpenPhotoItem", sis);
             sis.SetPhotoWorldCentre(1000, 2000, 0);
             sis.SetFlt(0, 0, "_photoscale#", 5000);
-            Global("SetRealPhotoCentre", sis, 450400d, 207250d);
-            Assert.Equal("450400,207250,0", Global("GetPhotoWorldCentre", sis));
+            Host.Global("SetRealPhotoCentre", sis, 450400d, 207250d);
+            Assert.Equal("450400,207250,0", Host.Global("GetPhotoWorldCentre", sis));
 
             // The template's "Scale 1:^(1._photoscale#)" is filled in; a fill-in left open is not.
             sis.MoveTo(0, 0, 0);
