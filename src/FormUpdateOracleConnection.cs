@@ -21,8 +21,12 @@ namespace RoutesToSchool
         private void buttonOK_Click(object sender, EventArgs e)
         {
             // ClassGazetteerDefinition uses the updated data source in place of the failed one,
-            // now and on later runs.
-            _sis.SetProfileStr("RoutesToSchool::Oracle::GazetteerServer$", _dataSource);
+            // now and on later runs. A failed update is replaced in its turn, for the same
+            // data source of the definition.
+            if (_dataSource != _sis.GetProfileStr("RoutesToSchool::Oracle::UpdatedServer$", ""))
+            {
+                _sis.SetProfileStr("RoutesToSchool::Oracle::GazetteerServer$", _dataSource);
+            }
             _sis.SetProfileStr("RoutesToSchool::Oracle::UpdatedServer$", textBoxNew.Text);
             this.DialogResult = DialogResult.OK;
             this.Close();

@@ -98,11 +98,12 @@ namespace RoutesToSchool.Tests
             var profile = Gazetteer.Profile(Gazetteer.Table(Addresses), "dbOracle", dataSource: "localhost:1/rts");
             var app = Host.Start(Host.Map("[Overlay] Roads\n"), profile);
             ClassGazetteerDefinition gaz;
-            using (var ui = new Ui().On<FormUpdateOracleConnection>(f =>
+            Action<FormUpdateOracleConnection> update = f =>
             {
                 Host.Field<TextBox>(f, "textBoxNew").Text = "localhost:5432/rts";
                 Host.Click(f, "buttonOK");
-            }))
+            };
+            using (var ui = new Ui().On(update))
             {
                 gaz = new ClassGazetteerDefinition(app.TakeoverMapEditor());
                 Assert.StartsWith("Unable to connect to database:", ui.Messages.Single());
@@ -111,11 +112,20 @@ namespace RoutesToSchool.Tests
             gaz.Search(" WHERE street = 'Mill Lane'");
             Assert.Equal(1, gaz.Results.Rows.Count);
 
-            using (var ui = new Ui())
+            void ConnectsWithoutAsking()
             {
-                Assert.True(new ClassGazetteerDefinition(app.TakeoverMapEditor()).HaveConnection);
-                Assert.Empty(ui.Messages);
+                using (var ui = new Ui().On<FormUpdateOracleConnection>(f => f.Close()))
+                {
+                    Assert.True(new ClassGazetteerDefinition(app.TakeoverMapEditor()).HaveConnection);
+                    Assert.Empty(ui.Messages);
+                }
             }
+            ConnectsWithoutAsking();
+
+            // The update fails in its turn: a second update replaces it, on later runs as well.
+            app.Profile.Set("RoutesToSchool::Oracle::UpdatedServer$", "localhost:2/rts");
+            using (new Ui().On(update)) Assert.True(new ClassGazetteerDefinition(app.TakeoverMapEditor()).HaveConnection);
+            ConnectsWithoutAsking();
         }
 
         [Fact]
