@@ -228,7 +228,6 @@ namespace Cadcorp.SIS.GisLink.Library
         {
             var items = List(list).ToList();
             Map.Overlays.ForEach(o => o.Items.RemoveAll(items.Contains));
-            items.Clear();
             List(list).Clear();
         }
 
@@ -450,11 +449,11 @@ namespace Cadcorp.SIS.GisLink.Library
         public string GetPhotoWorldPos(double x, double y)
         {
             var photo = Current;
-            double x1 = 0, y1 = 0, z = 0, x2 = 0, y2 = 0;
-            SplitExtent(ref x1, ref y1, ref z, ref x2, ref y2, ref z, Extent(photo.Points));
+            double centreX = (photo.Points.Min(p => p[0]) + photo.Points.Max(p => p[0])) / 2;
+            double centreY = (photo.Points.Min(p => p[1]) + photo.Points.Max(p => p[1])) / 2;
             double scale = Convert.ToDouble(ItemProp(photo, "_photoscale#") ?? 1.0);
-            return Pos(Convert.ToDouble(ItemProp(photo, "_photoX#") ?? 0.0) + (x - (x1 + x2) / 2) * scale,
-                Convert.ToDouble(ItemProp(photo, "_photoY#") ?? 0.0) + (y - (y1 + y2) / 2) * scale);
+            return Pos(Convert.ToDouble(ItemProp(photo, "_photoX#") ?? 0.0) + (x - centreX) * scale,
+                Convert.ToDouble(ItemProp(photo, "_photoY#") ?? 0.0) + (y - centreY) * scale);
         }
 
         public void SetPhotoWorldCentre(double x, double y, double z)
