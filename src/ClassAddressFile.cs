@@ -26,9 +26,10 @@ namespace RoutesToSchool {
 			try {
 				if (File.Exists(fileName)) {
 					Microsoft.Office.Interop.Excel.Application excel = new Microsoft.Office.Interop.Excel.Application();
-					Workbook wb = excel.Workbooks.Open(fileName, false, true);
+					Workbook wb = null;
 
 					try {
+						wb = excel.Workbooks.Open(fileName, false, true);
 						if (wb.Worksheets.Count > 0) {
 							Worksheet ws = wb.Worksheets[1];
 							Range used = ws.UsedRange;
@@ -54,7 +55,7 @@ namespace RoutesToSchool {
 					} catch (Exception ex) {
 						MessageBox.Show(new Form() { TopMost = true }, ex.Message, Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					} finally {
-						wb.Close(false);
+						if (wb != null) wb.Close(false);
 						excel.Quit();
 
 						if (Marshal.IsComObject(excel)) Marshal.FinalReleaseComObject(excel);

@@ -133,16 +133,22 @@ namespace RoutesToSchool
             // other is rejected.
             if (((this.comboBoxExcelEasting.SelectedIndex < 1 && this.comboBoxExcelNorthing.SelectedIndex > 0) || (this.comboBoxExcelEasting.SelectedIndex > 0 && this.comboBoxExcelNorthing.SelectedIndex < 1)))
             {
-                MessageBox.Show(new Form { TopMost = true }, "Easting and Northing must both be selected or both be none",
-                    Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                using (Form owner = new Form { TopMost = true })
+                {
+                    MessageBox.Show(owner, "Easting and Northing must both be selected or both be none",
+                        Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
                 valid = false;
             }
             // With no coordinates, rows can only be located by matching addresses, so a directory
             // field is then required.
             if (this.comboBoxExcelEasting.SelectedIndex < 1 && this.comboBoxExcelNorthing.SelectedIndex < 1 && this.comboBoxGazetteerAddress.SelectedIndex < 1)
             {
-                MessageBox.Show(new Form { TopMost = true }, "If Easting and Northing are none then the Gazetteer Address column must be selected",
-                    Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                using (Form owner = new Form { TopMost = true })
+                {
+                    MessageBox.Show(owner, "If Easting and Northing are none then the Gazetteer Address column must be selected",
+                        Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
                 valid = false;
             }
             // Nothing is written to the parent or directory definition unless every check passed,

@@ -493,10 +493,13 @@ namespace RoutesToSchool
                     dynamic excelApp = new Excel.Application();
 
                     Excel.Workbook excelWorkbook = null;
-                    excelWorkbook = (Excel.Workbook)excelApp.Workbooks.Open(excelFile, false, true);
 
                     try
                     {
+                        // Opened inside the try, so that the application is quit and released
+                        // below even when the workbook cannot be opened.
+                        excelWorkbook = (Excel.Workbook)excelApp.Workbooks.Open(excelFile, false, true);
+
                         Cursor.Current = Cursors.WaitCursor;
 
                         if (excelWorkbook.Worksheets.Count > 0)
@@ -631,10 +634,9 @@ namespace RoutesToSchool
                                         this._sis.CreatePoint(osx, osy, 0, "", 0, 1);
                                         this._sis.SetInt(ObjectCurrentItem, 0, "row&", currentRow);
 
-                                        if (!String.IsNullOrWhiteSpace(addressValue))
-                                        {
-                                            this._sis.SetStr(ObjectCurrentItem, 0, "Address$", addressValue);
-                                        }
+                                        // Set even when the address cell is empty, as the export
+                                        // and the routes take the points that have Address$.
+                                        this._sis.SetStr(ObjectCurrentItem, 0, "Address$", addressValue ?? "");
 
                                         if (!String.IsNullOrWhiteSpace(matchedAddressValue))
                                         {
@@ -654,10 +656,7 @@ namespace RoutesToSchool
 
                                         this._sis.SetInt(ObjectCurrentItem, 0, "row&", currentRow);
 
-                                        if (!String.IsNullOrWhiteSpace(addressValue))
-                                        {
-                                            this._sis.SetStr(ObjectCurrentItem, 0, "Address$", addressValue);
-                                        }
+                                        this._sis.SetStr(ObjectCurrentItem, 0, "Address$", addressValue ?? "");
 
                                         this._sis.SetStr(ObjectCurrentItem, 0, "matchedAddress$", "(no match)");
 
@@ -677,14 +676,15 @@ namespace RoutesToSchool
                         }
 
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-
+                        // The rows read so far are kept; the user is told why the rest are not.
+                        MessageBox.Show(new Form { TopMost = true }, ex.Message, Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                     finally
                     {
                         // Closes without saving; the file was opened read-only.
-                        excelWorkbook.Close(false, Type.Missing, Type.Missing);
+                        if (excelWorkbook != null) excelWorkbook.Close(false, Type.Missing, Type.Missing);
                         excelApp.Quit();
 
                         // The application object is released, then collection runs twice with a
@@ -1006,12 +1006,15 @@ namespace RoutesToSchool
 
         private void ExportToExcel(string fileName, string schoolName, int overlayNo)
         {
+            dynamic excelApp = null;
+            Excel.Workbook excelWorkbook = null;
+            Excel.Worksheet worksheet = null;
             try
             {
-                dynamic excelApp = new Excel.Application();
+                excelApp = new Excel.Application();
 
-                Excel.Workbook excelWorkbook = excelApp.Workbooks.Add(Type.Missing);
-                Excel.Worksheet worksheet = (Excel.Worksheet)excelWorkbook.Worksheets[1];
+                excelWorkbook = excelApp.Workbooks.Add(Type.Missing);
+                worksheet = (Excel.Worksheet)excelWorkbook.Worksheets[1];
 
                 worksheet.Name = this.validateWorksheetName(schoolName);
 
@@ -1146,18 +1149,24 @@ namespace RoutesToSchool
 
                 worksheet.Columns.AutoFit();
 
-                // Saves to the name the user chose. The workbook is then closed and its COM
-                // objects released in reverse order of creation.
+                // Saves to the name the user chose.
                 excelWorkbook.SaveAs(fileName, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Excel.XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
-                excelWorkbook.Close(Type.Missing, Type.Missing, Type.Missing);
-
-                this.releaseObject(worksheet);
-                this.releaseObject(excelWorkbook);
-                this.releaseObject(excelApp);
             }
             catch (Exception e)
             {
                 MessageBox.Show(new Form { TopMost = true }, e.Message, Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            finally
+            {
+                // Saved or not, the workbook is closed without saving again, the application quit
+                // and the COM objects released in reverse order of creation, so that no hidden
+                // spreadsheet process is left.
+                if (excelWorkbook != null) excelWorkbook.Close(false, Type.Missing, Type.Missing);
+                if (excelApp != null) excelApp.Quit();
+
+                if (worksheet != null) this.releaseObject(worksheet);
+                if (excelWorkbook != null) this.releaseObject(excelWorkbook);
+                if (excelApp != null) this.releaseObject(excelApp);
             }
         }
 
@@ -1445,7 +1454,7 @@ namespace RoutesToSchool
                 // Removes the characters a worksheet name may not contain, then limits the name to
                 // 31 characters. Example: "St Mary's [Junior]" becomes "St Mary's Junior". An
                 // empty result falls back to "Sheet1".
-                string cleanName = Regex.Replace(name, @"[\\/\?\*\[\]]", "");
+                string cleanName = Regex.Replace(name, @"[\\/\?\*\[\]:]", "");
 
                 if (!String.IsNullOrWhiteSpace(cleanName))
                 {

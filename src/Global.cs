@@ -520,6 +520,7 @@ namespace RoutesToSchool
                     {
                         Form form = new Form { TopMost = true };
                         MessageBox.Show(form, string.Format("Unable to delete existing file\n{0}", ex.Message), MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        form.Dispose();
                         fileName = null;
                     }
                 }

@@ -14,9 +14,9 @@ namespace RoutesToSchool.Tests
         private SisApplication _app;
 
         /// <summary>Batch Measurement as the host opens it, with the school database and a gazetteer.</summary>
-        private FormBatch Open(string method, string createMap)
+        private FormBatch Open(string method, string createMap, params object[][] moreAddresses)
         {
-            string table = Gazetteer.Table(new object[] { E + 100, N + 20, 1, "High Street", "AB1 2CD" }, new object[] { E + 300, N + 20, 2, "High Street", "AB1 2CD" });
+            string table = Gazetteer.Table(new[] { new object[] { E + 100, N + 20, 1, "High Street", "AB1 2CD" }, new object[] { E + 300, N + 20, 2, "High Street", "AB1 2CD" } }.Concat(moreAddresses).ToArray());
             var profile = Schools.Profile(method);
             profile["RoutesToSchool::PlotAddresses$"] = createMap;
             foreach (var kv in Gazetteer.Profile(table)) profile[kv.Key] = kv.Value;
@@ -50,7 +50,7 @@ namespace RoutesToSchool.Tests
             }
         }
 
-        private static List<string[]> Calculate(FormBatch form, string school, string entrance)
+        private static List<string[]> Calculate(FormBatch form, string school, string entrance, params string[] messages)
         {
             Host.Choose(Host.Field<ComboBox>(form, "comboBoxSchool"), school);
             Host.Choose(Host.Field<ComboBox>(form, "comboBoxLocation"), entrance);
@@ -58,7 +58,7 @@ namespace RoutesToSchool.Tests
             using (var ui = new Ui().OnFileDialog(output))
             {
                 Host.Click(form, "buttonCalculateRoute");
-                Assert.Empty(ui.Messages);
+                Assert.Equal(messages, ui.Messages);
             }
             using (var book = new XLWorkbook(output))
             {
@@ -124,6 +124,16 @@ namespace RoutesToSchool.Tests
             Assert.Equal(new[] { "Main Gate", "781", "0.78", "854", "0.49" }, rows[1].Skip(4).Take(1).Concat(rows[1].Skip(7).Take(4)));
             Assert.Equal(new[] { "Roads" }, _app.Map.Overlays.Select(o => o.Name));
             Assert.Equal("Straight", _app.Profile.Get("RoutesToSchool::MeasurementMethod$", ""));
+        }
+
+        [Fact]
+        public void AnErrorWhileMatchingTheRowsIsShownAndTheRowsBeforeItAreKept()
+        {
+            // A gazetteer address of the postcode without coordinates cannot be read as a number.
+            var form = Open("Straight", "No", new object[] { "NULL", "NULL", 3, "Church Road", "AB1 3EF" });
+            SelectAddressFile(form, Workbook(Pupils[0], Pupils[1], new object[] { "Ann", "3 Church Road", "AB1 3EF" }), MapColumns);
+            var rows = Calculate(form, "Hill School", "Main Gate", "Object cannot be cast from DBNull to other types.");
+            Assert.Equal(new[] { "Address", "1 High Street, Town AB1 2CD" }, rows.Select(r => r[0]));
         }
 
         [Fact]
