@@ -380,11 +380,19 @@ namespace RoutesToSchool
                     else
                     {
                         MessageBox.Show(new Form { TopMost = true }, "School entrance is too far from road network", Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        if (createRoute)
+                        {
+                            _sis.RemoveOverlay(lastOverlay);
+                        }
                     }
                 }
                 else
                 {
                     MessageBox.Show(new Form { TopMost = true }, "Pupil address is too far from road network", Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    if (createRoute)
+                    {
+                        _sis.RemoveOverlay(lastOverlay);
+                    }
                 }
             }
 
@@ -840,8 +848,9 @@ namespace RoutesToSchool
                                 }
                             }
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            MessageBox.Show(new Form { TopMost = true }, ex.Message, Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
                         finally
                         {

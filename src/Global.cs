@@ -27,6 +27,7 @@ namespace RoutesToSchool
                 // windows.
                 Form form = new Form { TopMost = true };
                 MessageBox.Show(form, string.Format("File not found:\n{0}", fullFilePath), MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                form.Dispose();
                 fullFilePath = null;
             }
             return fullFilePath;
@@ -86,9 +87,7 @@ namespace RoutesToSchool
             else
             {
                 string[] loci = sis.NolCatalog("ALocus", Convert.ToInt32(false)).Split('\t');
-                // The loop stops one short of the upper bound, so the last tab-separated entry of
-                // the catalogue is never compared.
-                for (int i = 0, loopTo = loci.GetUpperBound(0); i < loopTo; i++)
+                for (int i = 0, loopTo = loci.GetUpperBound(0); i <= loopTo; i++)
                 {
                     if (loci[i] == locusName)
                     {

@@ -111,6 +111,7 @@ namespace RoutesToSchool
             // ShowDialog blocks until the form closes, so only one measurement window is open at a
             // time.
             formSingle.ShowDialog();
+            formSingle.Dispose();
         }
 
 
@@ -120,6 +121,7 @@ namespace RoutesToSchool
             FormBatch formBatch = new FormBatch(this);
             formBatch.StartPosition = FormStartPosition.CenterScreen;
             formBatch.ShowDialog();
+            formBatch.Dispose();
         }
 
     }

@@ -175,8 +175,12 @@ namespace RoutesToSchool.Tests
                 Assert.False(form.Visible);
             }
             _app.Nols.Add(new Nol(nol));
-            form = new FormSingle(new loader(_app));
-            form.Show();
+            using (var ui = new Ui("No"))
+            {
+                form = new FormSingle(new loader(_app));
+                form.Show();
+                Assert.Empty(ui.Messages);
+            }
             Assert.Equal("No go area: Church Road closed", Host.Field<Label>(form, "labelNoGoArea").Text);
             Assert.True(Host.Field<Label>(form, "labelNoGoArea").Visible);
             Host.Field<loader>(form, "_loader").SelectedPoint = new ClassAddressPoint { Easting = Schools.E + 100, Northing = Schools.N + 20 };

@@ -44,10 +44,10 @@ namespace Cadcorp.SIS.GisLink.Library
             _app.Nols.Insert(Math.Min(position, _app.Nols.Count), new Nol(path));
         }
 
-        /// <summary>The names of every loaded NOL entry of the type, each followed by a tab.</summary>
+        /// <summary>The names of every loaded NOL entry of the type, separated by tabs.</summary>
         public string NolCatalog(string type, int sorted)
         {
-            return string.Concat(_app.Nols.SelectMany(n => n.Entries).Where(e => e.Type == type).Select(e => e.Name + "\t"));
+            return string.Join("\t", _app.Nols.SelectMany(n => n.Entries).Where(e => e.Type == type).Select(e => e.Name));
         }
         #endregion
 
