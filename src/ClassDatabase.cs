@@ -27,8 +27,9 @@ namespace RoutesToSchool {
 				Connection.Open();
 				dbAdap.Fill(dt);
 				Connection.Close();
-			} catch (Exception) {
-
+			} catch (Exception ex) {
+				// The caller still gets an empty table; the user is told it is a failure, not "no matches".
+				MessageBox.Show(new Form() { TopMost = true }, ex.Message, Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			} finally {
 				if (Connection.State == ConnectionState.Open) {
 					Connection.Close();

@@ -95,6 +95,11 @@ namespace RoutesToSchool {
 						}
 					}
 				}
+
+				// No search field takes the text: no WHERE without a condition, as in the per-field search.
+				if (first) {
+					sb.Clear();
+				}
 			}
 
 			return sb.ToString();

@@ -143,8 +143,8 @@ namespace RoutesToSchool {
 				} else {
 					MessageBox.Show(new Form { TopMost = true }, "No default gazetteer found", Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
-			} catch (Exception) {
-				
+			} catch (Exception ex) {
+				MessageBox.Show(new Form { TopMost = true }, String.Format("Unable to read the gazetteer definition:\n{0}", ex.Message), Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 			return ret;
 		}

@@ -82,6 +82,29 @@ namespace RoutesToSchool.Tests
         }
 
         [Fact]
+        public void ADefinitionThatCannotBeReadAndASearchThatFailsAreShown()
+        {
+            var profile = Gazetteer.Profile("gaz_missing");
+            using (var ui = new Ui())
+            {
+                Definition(new System.Collections.Generic.Dictionary<string, string> { { "SISGazetteer::Gazetteers$", profile["SISGazetteer::Gazetteers$"].Replace("<Port>5432</Port>", "") } });
+                Assert.StartsWith("Unable to read the gazetteer definition:", ui.Messages.Single());
+            }
+
+            var search = new FormSearchGazetteer(null, Definition(profile));
+            search.Show();
+            using (var ui = new Ui())
+            {
+                Host.Field<TextBox>(search, "textBoxSearch").Text = "High Street";
+                Host.Click(search, "buttonSearch");
+                Application.DoEvents();
+                Assert.Equal(2, ui.Messages.Count);
+                Assert.Contains("gaz_missing", ui.Messages[0]);
+                Assert.Equal("No addresses found", ui.Messages[1]);
+            }
+        }
+
+        [Fact]
         public void AWrongPasswordGivesTheConnectionWarningAndNoGazetteer()
         {
             using (var ui = new Ui())
@@ -138,6 +161,9 @@ namespace RoutesToSchool.Tests
             Assert.Equal(" WHERE street = 'O''Neil  Road' OR words @@ to_tsquery('O''Neil & Road') ", db.GetWhereClause(new TextBox { Text = "O'Neil  Road" }, fields));
             Assert.Equal(" WHERE houseno = 12 OR area = 12 OR street = '12' OR words @@ to_tsquery('12') ", db.GetWhereClause(new TextBox { Text = "12" }, fields));
             Assert.Equal("", db.GetWhereClause(new TextBox { Text = " " }, fields));
+            // Text that no search field takes gives no WHERE at all (on SQL Server, which is not here: not connected).
+            var sqlServer = (ClassDatabase)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(loader).Assembly.GetType("RoutesToSchool.ClassDbSqlServer"));
+            Assert.Equal("", sqlServer.GetWhereClause(new TextBox { Text = "High Street" }, fields.Take(2).ToList()));
 
             var grid = new DataGridView { ColumnCount = 2 };
             foreach (var value in new[] { "x", "2.5", "High Street", "" }) grid.Rows.Add("f", value);
