@@ -83,6 +83,12 @@ namespace RoutesToSchool
                     {
                         bool valid = true;
 
+                        if (comboBoxPrintTemplate.SelectedIndex == -1)
+                        {
+                            MessageBox.Show(new Form { TopMost = true }, "No print template selected", Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            valid = false;
+                        }
+
                         if (checkBoxPDF.Checked)
                         {
                             if (Directory.Exists(textBoxFolderPDF.Text))
@@ -130,9 +136,8 @@ namespace RoutesToSchool
 
         private void populatePrintTemplateCombo(ComboBox cb, string itemToSelect)
         {
-            // The catalog comes back tab-separated. n counts every entry, blank ones included, but
-            // only non-blank entries are added to the combo. A blank entry before the wanted
-            // template would therefore make the selected index off by one.
+            // The catalog comes back tab-separated. Only non-blank entries are added to the combo,
+            // and n is the combo index that the next one takes.
             string[] templates = _sis.NolCatalog("APrintTemplate", Convert.ToInt32(false)).Split('\t');
             cb.Items.Clear();
             int selected = -1;
@@ -147,7 +152,7 @@ namespace RoutesToSchool
                 {
                     selected = n;
                 }
-                n++;
+                n = cb.Items.Count;
             }
 
             if (selected != -1)
@@ -379,12 +384,13 @@ namespace RoutesToSchool
                             pdfOptions.Append(",Author=\"Example Mapping Routes To School\"");
                             try
                             {
-                                // A failed export is ignored and plotting carries on with the next
+                                // A failed export is shown and plotting carries on with the next
                                 // overlay.
                                 _sis.ExportPdf(pdfFile, pdfSizeAndResolution(comboBoxPrintTemplate.Text, isPortrait, comboBoxPdfDpi.Text), pdfOptions.ToString());
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
+                                MessageBox.Show(new Form { TopMost = true }, ex.Message, Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
                         }
 
@@ -399,7 +405,9 @@ namespace RoutesToSchool
                     if (!ensureCorrectSwdCurrent())
                     {
                         MessageBox.Show(new Form { TopMost = true }, wrongSwdMessage(), Global.MsgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-
+                        // Nothing more is plotted or changed, as the current window is not the
+                        // stamped one.
+                        return;
                     }
                     _sis.SetInt(5, i, "_status&", 0);   //hide this route overlay again before the next plot
                 }

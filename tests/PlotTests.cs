@@ -97,9 +97,11 @@ namespace RoutesToSchool.Tests
         }
 
         [Fact]
-        public void NothingTickedNoTitleNoOutputOrAMissingFolderIsRefusedAndTheChoicesAreRemembered()
+        public void NothingTickedNoTitleNoOutputNoTemplateOrAMissingFolderIsRefusedAndTheChoicesAreRemembered()
         {
-            var form = Measure(Schools.Profile(), "Main Gate");
+            var profile = Schools.Profile();
+            profile["RoutesToSchool::PrintTemplate$"] = "A template no NOL holds";
+            var form = Measure(profile, "Main Gate");
             var messages = Print(form, f =>
             {
                 Host.Field<CheckedListBox>(f, "checkedListBoxRouteOverlays").SetItemChecked(0, false);
@@ -114,7 +116,7 @@ namespace RoutesToSchool.Tests
                 Host.Click(f, "buttonOK");
                 Host.Click(f, "buttonClose");
             });
-            Assert.Equal(new[] { "No route overlays are ticked", "No title has been entered", "No output has been selected", "Folder for PDFs does not exist" }, messages);
+            Assert.Equal(new[] { "No route overlays are ticked", "No title has been entered", "No output has been selected", "No print template selected", "Folder for PDFs does not exist" }, messages);
             Assert.Equal("UserInput", _app.Profile.Get("RoutesToSchool::TitleMode$", ""));
             Assert.Equal("Yes", _app.Profile.Get("RoutesToSchool::PDF::Save$", ""));
         }
