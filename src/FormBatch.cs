@@ -75,7 +75,7 @@ namespace RoutesToSchool
             this._loader = loader;
 
             // Copy of the currently active map editor
-            this._sis = (MapEditor)loader.SIS.TakeoverMapEditor();
+            this._sis = loader.SIS.TakeoverMapEditor();
 
             // Named filters used later. TopologyFilter restricts routing and snapping to links and
             // nodes; PointFilter selects only points for deletion.
@@ -498,7 +498,7 @@ namespace RoutesToSchool
                     {
                         // Opened inside the try, so that the application is quit and released
                         // below even when the workbook cannot be opened.
-                        excelWorkbook = (Excel.Workbook)excelApp.Workbooks.Open(excelFile, false, true);
+                        excelWorkbook = excelApp.Workbooks.Open(excelFile, false, true);
 
                         Cursor.Current = Cursors.WaitCursor;
 
@@ -551,7 +551,7 @@ namespace RoutesToSchool
                                     // did we find them?
                                     if (!coordsFound && this._addressFile.AddressColumn > 0 && gazAddressColumn != "")
                                     {
-                                        string postcodeColumn = null;
+                                        string postcode = null;
 
                                         // A postcode cell is used when present. Otherwise the
                                         // postcode is taken from the end of the address text.
@@ -559,24 +559,24 @@ namespace RoutesToSchool
                                         {
                                             if (worksheet.Cells[currentRow, this._addressFile.PostcodeColumn].value2 != null)
                                             {
-                                                postcodeColumn = worksheet.Cells[currentRow, this._addressFile.PostcodeColumn].value2.ToString();
+                                                postcode = worksheet.Cells[currentRow, this._addressFile.PostcodeColumn].value2.ToString();
                                             }
                                             else
                                             {
-                                                postcodeColumn = getPostcodeFromEndOfAddress(addressValue);
+                                                postcode = getPostcodeFromEndOfAddress(addressValue);
                                             }
                                         }
                                         else
                                         {
-                                            postcodeColumn = getPostcodeFromEndOfAddress(addressValue);
+                                            postcode = getPostcodeFromEndOfAddress(addressValue);
                                         }
 
                                         // decomposeAddress needs a non-null address, and the
                                         // lookup needs a postcode, so both must be present.
-                                        if (!String.IsNullOrWhiteSpace(postcodeColumn) && !String.IsNullOrWhiteSpace(addressValue))
+                                        if (!String.IsNullOrWhiteSpace(postcode) && !String.IsNullOrWhiteSpace(addressValue))
                                         {
                                             // address find not found so look for postcode and address in the gazetteer
-                                            this._gazDef.GetAddressesForPostcode(gazAddressColumn, postcodeColumn);
+                                            this._gazDef.GetAddressesForPostcode(gazAddressColumn, postcode);
 
                                             if (this._gazDef.Results.Rows.Count > 0)
                                             {
@@ -1280,19 +1280,19 @@ namespace RoutesToSchool
 
                         // First snap the points
 
-                        double snappedSchoolX = 0;
-                        double snappedSchoolY = 0;
-                        double snappedSchoolDataset = 0;
+                        double snappedAddressX = 0;
+                        double snappedAddressY = 0;
+                        double snappedAddressDistance = 0;
 
                         double snappedLocationX = 0;
                         double snappedLocationY = 0;
-                        double snappedLocationDataset = 0;
+                        double snappedLocationDistance = 0;
 
                         // Snap the address point
 
                         if (
-                            Global.mapSnapToTopology(_sis, this._snapRadius, x, y, out snappedSchoolX, out snappedSchoolY, out snappedSchoolDataset) &&
-                            Global.mapSnapToTopology(_sis, this._snapRadius, locationCoordX, locationCoordY, out snappedLocationX, out snappedLocationY, out snappedLocationDataset)
+                            Global.mapSnapToTopology(_sis, this._snapRadius, x, y, out snappedAddressX, out snappedAddressY, out snappedAddressDistance) &&
+                            Global.mapSnapToTopology(_sis, this._snapRadius, locationCoordX, locationCoordY, out snappedLocationX, out snappedLocationY, out snappedLocationDistance)
                             )
                         {
                             // The loop runs on the UI thread, so Refresh forces the label to paint
@@ -1306,7 +1306,7 @@ namespace RoutesToSchool
                                 // The route line is stored on the default overlay and its length
                                 // is returned. Failures are ignored per address so that one bad
                                 // route does not stop the batch.
-                                resultDistance = this._sis.MeasureRoute(snappedSchoolX, snappedSchoolY, 0, snappedLocationX, snappedLocationY, 0, "_length#", "TopologyFilter", this._noGoArea, Convert.ToInt32(true));
+                                resultDistance = this._sis.MeasureRoute(snappedAddressX, snappedAddressY, 0, snappedLocationX, snappedLocationY, 0, "_length#", "TopologyFilter", this._noGoArea, Convert.ToInt32(true));
                                 this.addPropertiesToItem(address, x, y, schoolName, locationName, locationCoordX, locationCoordY, resultDistance);
                                 completed = true;
                             }
@@ -1361,7 +1361,7 @@ namespace RoutesToSchool
                 this._sis.Dispose();
 
                 // Takeover new map editor object to prevent SIS error
-                this._sis = (MapEditor)this._loader.SIS.TakeoverMapEditor();
+                this._sis = this._loader.SIS.TakeoverMapEditor();
             }
 
             // Restore cursor
