@@ -55,7 +55,7 @@ namespace RoutesToSchool
             // wide sheet makes a wide grid.
             int rows = Math.Min(range.Rows.Count, 10);
             int cols = range.Columns.Count;
-            bool no_header_row = true;
+            bool hasHeaderRow = true;
             for (int i = 0; i < cols; i++)
             {
                 // Excel columns are 1-based, so grid column i maps to sheet column i + 1 and its
@@ -73,9 +73,8 @@ namespace RoutesToSchool
             {
                 if (row == 0)
                 {
-                    no_header_row = true;
+                    hasHeaderRow = true;
                 }
-                int nrows = dataGridViewColumns.Rows.Count;
                 DataGridViewRow dgr = new DataGridViewRow();
                 dataGridViewColumns.Rows.Add(dgr);
                 for (int col = 0; col < cols; col++)
@@ -94,16 +93,14 @@ namespace RoutesToSchool
                             double dbl;
                             if (double.TryParse(cell_value, out dbl))
                             {
-                                no_header_row = false;
+                                hasHeaderRow = false;
                             }
                         }
                     }
                 }
             }
             this.dataGridViewColumns.ClearSelection();
-            // Despite its name, no_header_row is true when headings are present, which is why it
-            // sets the heading checkbox directly.
-            this.checkBoxHeaderRow.Checked = no_header_row;
+            this.checkBoxHeaderRow.Checked = hasHeaderRow;
             // The combos are filled only after the grid rows exist, because
             // populateComboExcelColumns reads row 0 to build its labels. Each saved value is the
             // full label text, so it matches only while the column letter and heading stay the
