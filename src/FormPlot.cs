@@ -5,8 +5,6 @@ using System.Text;
 using System.Xml;
 using System.Windows.Forms;
 using System.IO;
-using Npgsql;
-using System.Runtime.Remoting.Messaging;
 using System.Text.RegularExpressions;
 
 namespace RoutesToSchool
@@ -33,7 +31,7 @@ namespace RoutesToSchool
             _sis.CreateClassTreeFilter("BookPlotter.TextFilter", "-Item +Text");
 
             textBoxFolderPDF.Text = _sis.GetProfileStr("RoutesToSchool::PDF::Folder$", "");
-            checkBoxPDF.Checked = (_sis.GetProfileStr("RoutesToSchool::PDF::Save$", "No") == "Yes") ? true : false;
+            checkBoxPDF.Checked = _sis.GetProfileStr("RoutesToSchool::PDF::Save$", "No") == "Yes";
             selectDpi(_sis.GetProfileStr("RoutesToSchool::PDF::DPI$", "300"));
             // A saved folder that no longer exists is cleared, so buttonOK asks for a new one.
             if (!string.IsNullOrWhiteSpace(textBoxFolderPDF.Text) && !Directory.Exists(textBoxFolderPDF.Text))
@@ -42,7 +40,7 @@ namespace RoutesToSchool
             }
 
             textBoxFolderSWD.Text = _sis.GetProfileStr("RoutesToSchool::SWD::Folder$", "");
-            checkBoxSWD.Checked = (_sis.GetProfileStr("RoutesToSchool::SWD::Save$", "No") == "Yes") ? true : false;
+            checkBoxSWD.Checked = _sis.GetProfileStr("RoutesToSchool::SWD::Save$", "No") == "Yes";
             if (!string.IsNullOrWhiteSpace(textBoxFolderSWD.Text) && !Directory.Exists(textBoxFolderSWD.Text))
             {
                 textBoxFolderSWD.Text = "";
@@ -431,11 +429,11 @@ namespace RoutesToSchool
         /// 2000 / 0.2 = 10000. A zero template or route height makes a ratio infinite or NaN, and
         /// the comparison then falls to the width branch.
         /// </summary>
-        private double getRequiredPhotoScale(double plotXsize, double plotYsize, double templateXsise, double templateYsize)
+        private double getRequiredPhotoScale(double plotXsize, double plotYsize, double templateXsize, double templateYsize)
         {
             double scale = 0;
 
-            double templateRatio = templateXsise / templateYsize;
+            double templateRatio = templateXsize / templateYsize;
             double plotRatio = plotXsize / plotYsize;
             if (templateRatio > plotRatio)
             {
@@ -443,7 +441,7 @@ namespace RoutesToSchool
             }
             else
             {
-                scale = plotXsize / templateXsise;
+                scale = plotXsize / templateXsize;
             }
             return scale;
         }
@@ -591,12 +589,12 @@ namespace RoutesToSchool
         {
             textBoxFolderSWD.Enabled = checkBoxSWD.Checked;
             buttonBrowseSwdFolder.Enabled = checkBoxSWD.Checked;
-            string doPdf = "No";
+            string doSwd = "No";
             if (checkBoxSWD.Checked)
             {
-                doPdf = "Yes";
+                doSwd = "Yes";
             }
-            _sis.SetProfileStr("RoutesToSchool::SWD::Save$", doPdf);
+            _sis.SetProfileStr("RoutesToSchool::SWD::Save$", doSwd);
         }
 
         private void checkBoxPDF_CheckedChanged(object sender, EventArgs e)
