@@ -56,9 +56,9 @@ namespace RoutesToSchool {
 						string fullPath = null;
 						string userName = null;
 						string password = null;
-						string szir = nodeDatabase.Attributes["xsi:type"].Value;
+						string databaseType = nodeDatabase.Attributes["xsi:type"].Value;
 						string server, portNo, catalog;
-						switch (szir) {
+						switch (databaseType) {
 							case "dbAccess":
 								fullPath = nodeDatabase.SelectSingleNode("DataSource").InnerText;
 								_database = new ClassDbAccess(fullPath);
@@ -172,7 +172,7 @@ namespace RoutesToSchool {
 		private string GazetteerDecryptFromBase64String(string stringToDecrypt) {
 			string ret = ""; //the clear version of the password
 			try {
-				byte[] salt = Encoding.UTF8.GetBytes("changeme");
+				byte[] key = Encoding.UTF8.GetBytes("changeme");
 				byte[] iv = new byte[8] { 0x12, 0x34, 0x56, 0x78, 0x90, 0xab, 0xcd, 0xef};
 				byte[] inputByteArray = new byte[stringToDecrypt.Length];
 
@@ -180,7 +180,7 @@ namespace RoutesToSchool {
 				inputByteArray = Convert.FromBase64String(stringToDecrypt);
 				
 				System.IO.MemoryStream ms = new System.IO.MemoryStream();
-				System.Security.Cryptography.CryptoStream cs = new System.Security.Cryptography.CryptoStream(ms, des.CreateDecryptor(salt, iv), System.Security.Cryptography.CryptoStreamMode.Write);
+				System.Security.Cryptography.CryptoStream cs = new System.Security.Cryptography.CryptoStream(ms, des.CreateDecryptor(key, iv), System.Security.Cryptography.CryptoStreamMode.Write);
 				cs.Write(inputByteArray, 0, inputByteArray.Length);
 				cs.FlushFinalBlock();
 				ret = Encoding.UTF8.GetString(ms.ToArray());
