@@ -87,7 +87,7 @@ namespace RoutesToSchool
             else
             {
                 string[] loci = sis.NolCatalog("ALocus", Convert.ToInt32(false)).Split('\t');
-                for (int i = 0, loopTo = loci.GetUpperBound(0); i <= loopTo; i++)
+                for (int i = 0; i < loci.Length; i++)
                 {
                     if (loci[i] == locusName)
                     {
@@ -553,7 +553,7 @@ namespace RoutesToSchool
                     double closestX = 0;
                     double closestY = 0;
                     double smallestDistance = largeNumber;
-                    for (int i = 0, loopTo = itemCount - 1; i <= loopTo; i++)
+                    for (int i = 0; i < itemCount; i++)
                     {
                         sis.OpenList("foundItems", i);
                         try
