@@ -117,7 +117,7 @@ namespace RoutesToSchool {
 			if (colno < 1 || colno > 702) {
 				return "";
 			} else {
-				int pos1 = Convert.ToInt32((colno - 1) / 26);
+				int pos1 = (colno - 1) / 26;
 				int pos2 = colno - (pos1 * 26);
 
 				string cr = "";
