@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Cadcorp.SIS.GisLink.Library;
-using System.Data.Odbc;
 using System.Net;
 
 namespace RoutesToSchool
