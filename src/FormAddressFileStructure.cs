@@ -262,10 +262,10 @@ namespace RoutesToSchool
         )
         {
             // An empty string is saved for "- none" so the next load falls back to index 0.
-            string _itemSelected = "";
+            string itemSelected = "";
             if (this.comboBoxExcelEasting.SelectedIndex > 0)
-            { _itemSelected = this.comboBoxExcelEasting.SelectedItem.ToString(); }
-            this._sis.SetProfileStr("RoutesToSchool::Excel::Easting$", _itemSelected);
+            { itemSelected = this.comboBoxExcelEasting.SelectedItem.ToString(); }
+            this._sis.SetProfileStr("RoutesToSchool::Excel::Easting$", itemSelected);
         }
 
         private void comboBoxExcelNorthing_SelectedIndexChanged(
@@ -273,10 +273,10 @@ namespace RoutesToSchool
             EventArgs e
         )
         {
-            string _itemSelected = "";
+            string itemSelected = "";
             if (this.comboBoxExcelNorthing.SelectedIndex > 0)
-            { _itemSelected = this.comboBoxExcelNorthing.SelectedItem.ToString(); }
-            this._sis.SetProfileStr("RoutesToSchool::Excel::Northing$", _itemSelected);
+            { itemSelected = this.comboBoxExcelNorthing.SelectedItem.ToString(); }
+            this._sis.SetProfileStr("RoutesToSchool::Excel::Northing$", itemSelected);
         }
 
         private void comboBoxExcelPostcode_SelectedIndexChanged(
@@ -284,10 +284,10 @@ namespace RoutesToSchool
             EventArgs e
         )
         {
-            string _itemSelected = "";
+            string itemSelected = "";
             if (this.comboBoxExcelPostcode.SelectedIndex > 0)
-            { _itemSelected = this.comboBoxExcelPostcode.SelectedItem.ToString(); }
-            this._sis.SetProfileStr("RoutesToSchool::Excel::Postcode$", _itemSelected);
+            { itemSelected = this.comboBoxExcelPostcode.SelectedItem.ToString(); }
+            this._sis.SetProfileStr("RoutesToSchool::Excel::Postcode$", itemSelected);
         }
 
         private void comboBoxExcelAddress_SelectedIndexChanged(
@@ -295,10 +295,10 @@ namespace RoutesToSchool
             EventArgs e
         )
         {
-            string _itemSelected = "";
+            string itemSelected = "";
             if (this.comboBoxExcelAddress.SelectedIndex > 0)
-            { _itemSelected = this.comboBoxExcelAddress.SelectedItem.ToString(); }
-            this._sis.SetProfileStr("RoutesToSchool::Excel::Address$", _itemSelected);
+            { itemSelected = this.comboBoxExcelAddress.SelectedItem.ToString(); }
+            this._sis.SetProfileStr("RoutesToSchool::Excel::Address$", itemSelected);
 
             // OK is enabled only while an address column is chosen. It starts disabled and is
             // switched on when a saved address choice is restored on load.
@@ -310,10 +310,10 @@ namespace RoutesToSchool
             EventArgs e
         )
         {
-            string _itemSelected = "";
+            string itemSelected = "";
             if (this.comboBoxGazetteerAddress.SelectedIndex > 0)
-            { _itemSelected = this.comboBoxGazetteerAddress.SelectedItem.ToString(); }
-            this._sis.SetProfileStr("RoutesToSchool::Gazetteer::Address$", _itemSelected);
+            { itemSelected = this.comboBoxGazetteerAddress.SelectedItem.ToString(); }
+            this._sis.SetProfileStr("RoutesToSchool::Gazetteer::Address$", itemSelected);
         }
 
         private void checkBoxHeaderRow_CheckedChanged(
