@@ -120,9 +120,9 @@ namespace RoutesToSchool
             string customFolderPath = Path.Combine(Application.StartupPath, "Custom");
             // The assembly full name starts with the simple name before the first comma, so
             // "RoutesToSchool, Version=..." gives "RoutesToSchool.dll".
-            string exeFileName = System.Reflection.Assembly.GetExecutingAssembly().FullName;
-            int endPos = exeFileName.IndexOf(",");
-            string routeSchoolsExeName = exeFileName.Substring(0, endPos) + ".dll";
+            string assemblyFullName = System.Reflection.Assembly.GetExecutingAssembly().FullName;
+            int endPos = assemblyFullName.IndexOf(",");
+            string routeSchoolsExeName = assemblyFullName.Substring(0, endPos) + ".dll";
 
             try
             {
@@ -213,8 +213,8 @@ namespace RoutesToSchool
             // Pythagorean Theorem
             double xDistance = x1 - x2;
             double yDistance = y1 - y2;
-            double hypotenuse = xDistance * xDistance + yDistance * yDistance;
-            return Math.Sqrt(hypotenuse);
+            double hypotenuseSquared = xDistance * xDistance + yDistance * yDistance;
+            return Math.Sqrt(hypotenuseSquared);
         }
 
 
